@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebMainApp.MvcApplication" Language="C#" %>
