@@ -28,7 +28,7 @@ namespace Rotativa
                 result.ExecuteResult(context);
                 return;
             }
-            IView view = viewResult.View ?? ViewEngines.Engines.FindView(context, viewResult.ViewName == "" ? action : viewResult.ViewName, null).View;
+            IView view = ViewEngines.Engines.FindView(context, viewResult.ViewName == "" ? action : viewResult.ViewName, null).View;
             var html = new StringWriter();
             html.Write("<meta charset=\"utf-8\"><base href=\"{0}/\">", context.HttpContext.Request.Url.GetLeftPart(UriPartial.Authority));
             view.Render(new ViewContext(context, view, viewResult.ViewData, viewResult.TempData, html), html);
@@ -38,13 +38,11 @@ namespace Rotativa
             {
                 wkhtmltopdf.StandardInput.Write(html.ToString());
                 wkhtmltopdf.StandardInput.Close();
-                var pdf = new MemoryStream();
-                wkhtmltopdf.StandardOutput.BaseStream.CopyTo(pdf);
-                wkhtmltopdf.WaitForExit();
                 var response = context.HttpContext.Response;
                 response.ContentType = "application/pdf";
                 response.AddHeader("content-disposition", "attachment;filename=" + Path.GetFileName(FileName));
-                response.BinaryWrite(pdf.ToArray());
+                wkhtmltopdf.StandardOutput.BaseStream.CopyTo(response.OutputStream);
+                wkhtmltopdf.WaitForExit();
             }
         }
     }

@@ -16,26 +16,23 @@ namespace System.Web.UI.DataVisualization.Charting
 
     public class NamedList<T> : List<T> where T : new()
     {
-        public T Add(string name)
+        public void Add(string name)
         {
-            var item = new T();
-            Add(item);
-            return item;
+            Add(new T());
         }
     }
 
     public class Axis
     {
-        public string Title { get; set; }
-        public double Interval { get; set; }
-        public Font TitleFont { get; set; }
+        public string Title;
+        public double Interval;
+        public Font TitleFont;
     }
 
     public class ChartArea
     {
-        public Axis AxisX { get; } = new Axis();
-        public Axis AxisY { get; } = new Axis();
-        public Color BackColor { get; set; } = Color.White;
+        public Axis AxisX = new Axis(), AxisY = new Axis();
+        public Color BackColor;
     }
 
     public class DataPointCollection : List<KeyValuePair<string, double>>
@@ -48,42 +45,40 @@ namespace System.Web.UI.DataVisualization.Charting
 
     public class Series
     {
-        public SeriesChartType ChartType { get; set; }
-        public DataPointCollection Points { get; } = new DataPointCollection();
+        public SeriesChartType ChartType;
+        public DataPointCollection Points = new DataPointCollection();
     }
 
     public class Chart
     {
-        public int Width { get; set; } = 300;
-        public RenderType RenderType { get; set; }
-        public AntiAliasingStyles AntiAliasing { get; set; }
-        public TextAntiAliasingQuality TextAntiAliasingQuality { get; set; }
-        public NamedList<ChartArea> ChartAreas { get; } = new NamedList<ChartArea>();
-        public NamedList<Series> Series { get; } = new NamedList<Series>();
+        public int Width;
+        public RenderType RenderType;
+        public AntiAliasingStyles AntiAliasing;
+        public TextAntiAliasingQuality TextAntiAliasingQuality;
+        public NamedList<ChartArea> ChartAreas = new NamedList<ChartArea>();
+        public NamedList<Series> Series = new NamedList<Series>();
 
         public void SaveImage(Stream stream, ChartImageFormat format)
         {
             ChartArea area = ChartAreas[0];
-            var points = Series[0].Points;
-            const int Height = 300, left = 20, top = 30, plotHeight = Height - top - 50;
-            int plotWidth = Width - 2 * left;
+            DataPointCollection points = Series[0].Points;
+            const int Height = 300, top = 30, plotHeight = 220;
             double max = Math.Max(1, points.Select(p => p.Value).DefaultIfEmpty().Max());
-            float step = (float)plotWidth / Math.Max(1, points.Count);
+            float step = (float)Width / Math.Max(1, points.Count);
             using (var bitmap = new Bitmap(Width, Height))
             using (var g = Graphics.FromImage(bitmap))
             using (var font = new Font(FontFamily.GenericSansSerif, 8))
             using (var centred = new StringFormat { Alignment = StringAlignment.Center })
             {
                 g.Clear(area.BackColor);
-                g.DrawLine(Pens.Black, left, top + plotHeight, left + plotWidth, top + plotHeight);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    float height = (float)(points[i].Value / max * plotHeight), x = left + i * step;
-                    g.FillRectangle(Brushes.SteelBlue, x + step / 4, top + plotHeight - height, step / 2, height);
-                    g.DrawString(points[i].Key, font, Brushes.Black, x + step / 2, top + plotHeight + 4, centred);
+                    float height = (float)(points[i].Value / max * plotHeight);
+                    g.FillRectangle(Brushes.SteelBlue, (i + 0.25f) * step, top + plotHeight - height, step / 2, height);
+                    g.DrawString(points[i].Key, font, Brushes.Black, (i + 0.5f) * step, top + plotHeight + 4, centred);
                 }
-                g.DrawString(area.AxisX.Title, area.AxisX.TitleFont ?? font, Brushes.Black, Width / 2, Height - 24, centred);
-                g.DrawString(area.AxisY.Title, area.AxisY.TitleFont ?? font, Brushes.Black, left, 4);
+                g.DrawString(area.AxisX.Title, area.AxisX.TitleFont, Brushes.Black, Width / 2, Height - 24, centred);
+                g.DrawString(area.AxisY.Title, area.AxisY.TitleFont, Brushes.Black, 0, 4);
                 bitmap.Save(stream, ImageFormat.Png);
             }
         }

@@ -55,5 +55,21 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
                 return list;
             });
         }
+
+        // Each row into a new T, each column into the property of its name.
+        public static List<T> Query<T>(string sql, params object[] args) where T : new()
+        {
+            return Query(sql, r =>
+            {
+                var item = new T();
+                for (int i = 0; i < r.FieldCount; i++)
+                {
+                    var property = typeof(T).GetProperty(r.GetName(i));
+                    Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                    property.SetValue(item, r.IsDBNull(i) ? null : Convert.ChangeType(r[i], type));
+                }
+                return item;
+            }, args);
+        }
     }
 }

@@ -1,28 +1,17 @@
 using EVROTRA.JALLEBEX.PMS.Entities;
-using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Data.Odbc;
 
 namespace EVROTRA.JALLEBEX.PMS.BAL
 {
     public class GroupBAL
     {
-        internal const string Select = "SELECT g.GID, GroupName, ParentGID, Level, CreatedBy, CreatedOn, g.IsActive FROM GroupInfo g ";
-
-        internal static GroupObject Map(IDataRecord r)
-        {
-            return new GroupObject
-            {
-                GID = r.GetInt32(0), GroupName = r.GetString(1), ParentGID = r[2] as int?, Level = r[3] as int?,
-                CreatedBy = r.GetString(4), CreatedOn = r.GetDateTime(5), IsActive = Convert.ToBoolean(r[6])
-            };
-        }
+        internal const string Select = "SELECT g.* FROM GroupInfo g ";
 
         // The groups that the user created.
         public List<GroupObject> GetAllRecordsBal(string uname)
         {
-            return Db.Query(Select + "WHERE CreatedBy = ? ORDER BY GID", Map, uname);
+            return Db.Query<GroupObject>(Select + "WHERE CreatedBy = ? ORDER BY GID", uname);
         }
 
         // Stores the group and sets its GID; false when the row can't be stored (e.g. no name).
@@ -43,7 +32,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
         // The groups that the user is a member of.
         public List<GroupObject> GetSupervisorRecordShowBal(int userId)
         {
-            return Db.Query(Select + "JOIN UserGroup u ON u.GID = g.GID WHERE u.UserID = ? ORDER BY GID", Map, userId);
+            return Db.Query<GroupObject>(Select + "JOIN UserGroup u ON u.GID = g.GID WHERE u.UserID = ? ORDER BY GID", userId);
         }
 
         public List<GroupObject> GetSupervisorRecordDropdownBal(int userId)
@@ -75,13 +64,12 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public List<GroupObject> GetSubGroupBAL(int? id)
         {
-            return Db.Query(GroupBAL.Select + "WHERE ParentGID = ? ORDER BY GID", GroupBAL.Map, id);
+            return Db.Query<GroupObject>(GroupBAL.Select + "WHERE ParentGID = ? ORDER BY GID", id);
         }
 
         public List<UserObjects> GetSubGroupUserBAL(int? id)
         {
-            return Db.Query("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? ORDER BY u.UserID",
-                UserDataBAL.Map, id);
+            return Db.Query<UserObjects>("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? ORDER BY u.UserID", id);
         }
     }
 }

@@ -10,13 +10,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
     {
         public List<ProcessObject> GetRecordBal(int userId)
         {
-            return Db.Query("SELECT Id, ProcessId, ProcessName, ProcessTitle, UserId, StartActiveTime, EndActiveTime, keyStroke, P_Hieght, P_Width, " +
-                "MouseUseCount, MouseTime, MachineName FROM Processes WHERE UserId = ? ORDER BY Id", r => new ProcessObject
-                {
-                    Id = r.GetInt32(0), ProcessId = r.GetInt32(1), ProcessName = r[2] as string, ProcessTitle = r[3] as string,
-                    UserId = r.GetInt32(4), StartActiveTime = r.GetDateTime(5), EndActiveTime = r.GetDateTime(6), keyStroke = r.GetInt32(7),
-                    P_Hieght = r.GetInt32(8), P_Width = r.GetInt32(9), MouseUseCount = r.GetInt32(10), MouseTime = r.GetInt32(11), MachineName = r[12] as string
-                }, userId);
+            return Db.Query<ProcessObject>("SELECT * FROM Processes WHERE UserId = ? ORDER BY Id", userId);
         }
 
         // Writes the user's screenshots into ~/Images/ and returns their file names there.

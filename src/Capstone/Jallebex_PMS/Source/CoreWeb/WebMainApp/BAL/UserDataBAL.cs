@@ -1,6 +1,5 @@
 using EVROTRA.JALLEBEX.PMS.Entities;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 
 namespace EVROTRA.JALLEBEX.PMS.BAL
@@ -8,11 +7,6 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
     // The login's tables: the checks add the Admin user (password "admin"), its role and permission once.
     public class UserDataBAL
     {
-        internal static UserObjects Map(IDataRecord r)
-        {
-            return new UserObjects { UserID = r.GetInt32(0), UName = r.GetString(1) };
-        }
-
         public void CheckAdminRecord()
         {
             Db.Exec("INSERT IGNORE INTO Users (UName, Password) VALUES ('Admin', 'admin')");
@@ -20,12 +14,12 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public UserObjects Loginwebbal(UserObjects user)
         {
-            return Db.Query("SELECT UserID, UName FROM Users WHERE UName = ? AND Password = ?", Map, user.UName, user.Password).FirstOrDefault();
+            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UName = ? AND Password = ?", user.UName, user.Password).FirstOrDefault();
         }
 
         public UserObjects GetUserObjectBal(int? id)
         {
-            return Db.Query("SELECT UserID, UName FROM Users WHERE UserID = ?", Map, id).FirstOrDefault();
+            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UserID = ?", id).FirstOrDefault();
         }
     }
 
@@ -38,8 +32,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public RoleObject IsRecordInDbBal(int roleid)
         {
-            return Db.Query("SELECT RoleID, RoleName FROM Roles WHERE RoleID = ?",
-                r => new RoleObject { RoleID = r.GetInt32(0), RoleName = r.GetString(1) }, roleid).FirstOrDefault();
+            return Db.Query<RoleObject>("SELECT * FROM Roles WHERE RoleID = ?", roleid).FirstOrDefault();
         }
     }
 
@@ -52,8 +45,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public List<PermissionObject> IsRecordInDbBal(List<RolePermissionObject> rolepermissions)
         {
-            return rolepermissions.SelectMany(rp => Db.Query("SELECT PermissionID, PermissionName FROM Permissions WHERE PermissionID = ?",
-                r => new PermissionObject { PermissionID = r.GetInt32(0), PermissionName = r.GetString(1) }, rp.PermissionID)).ToList();
+            return rolepermissions.SelectMany(rp => Db.Query<PermissionObject>("SELECT * FROM Permissions WHERE PermissionID = ?", rp.PermissionID)).ToList();
         }
     }
 
@@ -67,7 +59,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
         // The user's role id, 0 when the user has none.
         public int IsRecordInDbBAL(int userId)
         {
-            return Db.Query("SELECT RoleID FROM UserRoles WHERE UserID = ?", r => r.GetInt32(0), userId).FirstOrDefault();
+            return Db.Query<RoleObject>("SELECT RoleID FROM UserRoles WHERE UserID = ?", userId).Select(r => r.RoleID).FirstOrDefault();
         }
     }
 
@@ -80,8 +72,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public List<RolePermissionObject> IsRecordInDbBal(int roleid)
         {
-            return Db.Query("SELECT RoleID, PermissionID FROM RolePermissions WHERE RoleID = ?",
-                r => new RolePermissionObject { RoleID = r.GetInt32(0), PermissionID = r.GetInt32(1) }, roleid);
+            return Db.Query<RolePermissionObject>("SELECT * FROM RolePermissions WHERE RoleID = ?", roleid);
         }
     }
 }
