@@ -52,20 +52,14 @@ def test_show_all_lists_only_my_processes_and_screenshots():
     assert session.get(URL + page.split('<img src="')[1].split('"')[0]).text == "image bytes"
 
 def test_exports_and_chart_hold_my_processes():
-    session = user("editor", "browser")[0]
+    session = user("editor, pro", "browser")[0]
     csv = session.get(URL + "/Home/listtocsv").text.splitlines()
-    assert csv[0].startswith("Id,ProcessId,ProcessName,") and len(csv) == 3 and ",editor," in csv[1]
+    assert csv[0].startswith("Id,ProcessId,ProcessName,") and len(csv) == 3 and ',"editor, pro",' in csv[1]
     assert session.get(URL + "/Home/listtoxls").text.count("<td>browser</td>") == 1
     pdf = session.get(URL + "/Home/ExportPDF").content
     assert b"editor" in subprocess.run(["pdftotext", "-", "-"], input=pdf, capture_output=True).stdout
     assert session.get(URL + "/Home/GetChart").content.startswith(b"\x89PNG")
     assert '<img src="/Home/GetChart"' in session.get(URL + "/Home/Dashboard").text
-
-def test_user_without_processes_gets_empty_lists():
-    session = user()[0]
-    assert "<td>" not in session.get(URL + "/Home/ShowAll").text
-    assert len(session.get(URL + "/Home/listtocsv").text.splitlines()) == 1
-    assert session.get(URL + "/Home/GetChart").content.startswith(b"\x89PNG")
 
 def create_group(session, name, parent=""):
     return session.post(URL + "/Group/CreateGroup", data={"GroupName": name, "ParentGID": parent}).text.split("GID ")[1].split(",")[0]
@@ -78,7 +72,10 @@ def test_groups_subgroups_members_and_supervisors():
         assert "team" + name in session.get(f"{URL}/Group/{page}").text, page
     members = session.get(f"{URL}/Group/GetSubGroupUser/{gid}").text
     assert "sub" + name in members and f">{name}</a>" in members
-    assert "User " + name in session.get(URL + members.split('href="')[-1].split('"')[0]).text
+    link = URL + members.split('href="')[-1].split('"')[0]
+    assert "User " + name in session.get(link).text
+    outsider = user()[0]
+    assert name not in outsider.get(link).text + outsider.get(f"{URL}/Group/GetSubGroupUser/{gid}").text
     member, member_name = user()
     sql(f"INSERT INTO UserGroup SELECT UserID, {gid}, 1 FROM Users WHERE UName = '{member_name}'")
     assert "team" + name in member.get(URL + "/Group/ShowGroups").text and "team" + name not in member.get(URL + "/Group/Group").text

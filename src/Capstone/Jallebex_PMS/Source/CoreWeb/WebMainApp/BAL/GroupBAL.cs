@@ -62,14 +62,14 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
             return new GroupBAL().GetAllRecordsBal(uname);
         }
 
-        public List<GroupObject> GetSubGroupBAL(int? id)
+        public List<GroupObject> GetSubGroupBAL(int? id, int userId)
         {
-            return Db.Query<GroupObject>(GroupBAL.Select + "WHERE ParentGID = ? ORDER BY GID", id);
+            return Db.Query<GroupObject>(GroupBAL.Select + "WHERE ParentGID = ? AND ParentGID IN (SELECT GID FROM UserGroup WHERE UserID = ?) ORDER BY GID", id, userId);
         }
 
-        public List<UserObjects> GetSubGroupUserBAL(int? id)
+        public List<UserObjects> GetSubGroupUserBAL(int? id, int userId)
         {
-            return Db.Query<UserObjects>("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? ORDER BY u.UserID", id);
+            return Db.Query<UserObjects>("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? AND g.GID IN (SELECT GID FROM UserGroup WHERE UserID = ?) ORDER BY u.UserID", id, userId);
         }
     }
 }

@@ -17,9 +17,9 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
             return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UName = ? AND Password = ?", user.UName, user.Password).FirstOrDefault();
         }
 
-        public UserObjects GetUserObjectBal(int? id)
+        public UserObjects GetUserObjectBal(int? id, int userId)
         {
-            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UserID = ?", id).FirstOrDefault();
+            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UserID = ? AND UserID IN (SELECT UserID FROM UserGroup WHERE GID IN (SELECT GID FROM UserGroup WHERE UserID = ?))", id, userId).FirstOrDefault();
         }
     }
 

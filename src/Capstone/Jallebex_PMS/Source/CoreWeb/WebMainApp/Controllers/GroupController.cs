@@ -195,8 +195,8 @@ namespace WebMainApp.Controllers
             if (checkvalidity())
             {
                 ComplexBAL business = new ComplexBAL();
-                List<GroupObject> list = business.GetSubGroupBAL(id);
-                List<UserObjects> list1 = business.GetSubGroupUserBAL(id);
+                List<GroupObject> list = business.GetSubGroupBAL(id, SessionManager.user.UserID);
+                List<UserObjects> list1 = business.GetSubGroupUserBAL(id, SessionManager.user.UserID);
                 ComplexUserGroupDTO complex = new ComplexUserGroupDTO();
                 complex.UserList = list1;
                 complex.GroupList = list;
@@ -215,7 +215,7 @@ namespace WebMainApp.Controllers
             if (checkvalidity())
             {
                 UserDataBAL business = new UserDataBAL();
-                UserObjects user = business.GetUserObjectBal(id);
+                UserObjects user = business.GetUserObjectBal(id, SessionManager.user.UserID);
                 return View(user);
             }
             else

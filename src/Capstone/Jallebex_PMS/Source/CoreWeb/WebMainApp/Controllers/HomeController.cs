@@ -142,7 +142,7 @@ namespace WebMainApp.Controllers
                 {
                     if (prop.CanRead) //is a property
                     {
-                        str.Append(prop.GetValue(o, null)).Append(',');
+                        str.Append('"').Append(Convert.ToString(prop.GetValue(o, null)).Replace("\"", "\"\"")).Append("\",");
                     }
                 }
 

@@ -74,6 +74,7 @@ namespace WebMainApp.Controllers
         }
         private void savedata(UserObjects result)
         {
+            SessionManager.ClearSession();
             SessionManager.user = result;
 
             UserRoleBAL userrolebal = new UserRoleBAL();
