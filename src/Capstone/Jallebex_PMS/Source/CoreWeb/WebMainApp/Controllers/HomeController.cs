@@ -121,8 +121,7 @@ namespace WebMainApp.Controllers
 
 
 
-            Type T = typeof(ProcessObject);
-            PropertyInfo[] p = T.GetProperties();
+            PropertyInfo[] p = typeof(ProcessObject).GetProperties();
 
             var str = new StringBuilder();
             foreach (PropertyInfo prop in p)
@@ -214,18 +213,18 @@ namespace WebMainApp.Controllers
         //method for graph for user
         public FileContentResult GetChart()
         {
-            int userName = SessionManager.user.UserID;
-            return File(MyChart(userName), "image/png");
+            int userId = SessionManager.user.UserID;
+            return File(MyChart(userId), "image/png");
         }
 
         /// chart for dashboard
-        public byte[] MyChart(int userName)
+        public byte[] MyChart(int userId)
         {
             ProcessDataBAL data = new ProcessDataBAL();
-            List<ProcessObject> mylist = data.GetRecordBal(SessionManager.user.UserID);
+            List<ProcessObject> mylist = data.GetRecordBal(userId);
             int TblValCount = 2 * mylist.Count();
             int[] values = new int[TblValCount];
-            string[] numbers = new string[TblValCount];
+            string[] names = new string[TblValCount];
             int k = 0;
 
 
@@ -233,8 +232,8 @@ namespace WebMainApp.Controllers
             {
                 if (i % 2 != 0)
                 {
-                    values[i] = Convert.ToInt32(mylist[k].keyStroke);
-                    numbers[i] = mylist[k].ProcessName;
+                    values[i] = mylist[k].keyStroke;
+                    names[i] = mylist[k].ProcessName;
                     k++;
                 }
 
@@ -243,7 +242,7 @@ namespace WebMainApp.Controllers
                     if (i % 2 == 0)
                     {
                         values[i] = 0;
-                        numbers[i] = "";
+                        names[i] = "";
 
                     }
 
@@ -272,7 +271,7 @@ namespace WebMainApp.Controllers
 
             for (int i = 0; i < TblValCount; i++)
             {
-                c.Series[0].Points.AddXY(numbers[i], values[i]);
+                c.Series[0].Points.AddXY(names[i], values[i]);
 
 
             }
