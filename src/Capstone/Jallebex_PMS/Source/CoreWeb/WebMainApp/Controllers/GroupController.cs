@@ -135,9 +135,8 @@ namespace WebMainApp.Controllers
         {
             if (checkvalidity())
             {
-                List<GroupObject> list = new List<GroupObject>();
                 GroupBAL gr = new GroupBAL();
-                list = gr.GetAllRecordsBal(SessionManager.user.UName);
+                List<GroupObject> list = gr.GetAllRecordsBal(SessionManager.user.UName);
                 return View(list);
             }
             else
@@ -163,8 +162,7 @@ namespace WebMainApp.Controllers
                 {
                     ViewBag.Gdeleted = "Group Deletion error";
                 }
-                List<GroupObject> list = new List<GroupObject>();
-                list = business.GetAllRecordsBal(SessionManager.user.UName);
+                List<GroupObject> list = business.GetAllRecordsBal(SessionManager.user.UName);
                 return View(list);
             }
             else
@@ -195,11 +193,11 @@ namespace WebMainApp.Controllers
             if (checkvalidity())
             {
                 ComplexBAL business = new ComplexBAL();
-                List<GroupObject> list = business.GetSubGroupBAL(id, SessionManager.user.UserID);
-                List<UserObjects> list1 = business.GetSubGroupUserBAL(id, SessionManager.user.UserID);
+                List<GroupObject> groups = business.GetSubGroupBAL(id, SessionManager.user.UserID);
+                List<UserObjects> users = business.GetSubGroupUserBAL(id, SessionManager.user.UserID);
                 ComplexUserGroupDTO complex = new ComplexUserGroupDTO();
-                complex.UserList = list1;
-                complex.GroupList = list;
+                complex.UserList = users;
+                complex.GroupList = groups;
                 return View(complex);
             }
             else
