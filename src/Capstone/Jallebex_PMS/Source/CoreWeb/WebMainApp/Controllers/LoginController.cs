@@ -23,20 +23,20 @@ namespace WebMainApp.Controllers
 
         private void chekdatabase()
         {
-            UserDataBAL b = new UserDataBAL();
-            b.CheckAdminRecord();
+            UserDataBAL userbal = new UserDataBAL();
+            userbal.CheckAdminRecord();
 
-            RoleBAL b2 = new RoleBAL();
-            b2.CheckRolefordbDal();
+            RoleBAL rolebal = new RoleBAL();
+            rolebal.CheckRolefordbDal();
 
-            PermissionBAL b3 = new PermissionBAL();
-            b3.checkpermissiontableBAL();
+            PermissionBAL permissionbal = new PermissionBAL();
+            permissionbal.checkpermissiontableBAL();
 
-            UserRoleBAL b4 = new UserRoleBAL();
-            b4.checkuserroletableBAL();
+            UserRoleBAL userrolebal = new UserRoleBAL();
+            userrolebal.checkuserroletableBAL();
 
-            RolePermissionBAL b5 = new RolePermissionBAL();
-            b5.check_role_permissiontableBAL();
+            RolePermissionBAL rolepermissionbal = new RolePermissionBAL();
+            rolepermissionbal.check_role_permissiontableBAL();
 
             string dir = System.Web.Hosting.HostingEnvironment.MapPath("~/Images/");
             if (!Directory.Exists(dir))
