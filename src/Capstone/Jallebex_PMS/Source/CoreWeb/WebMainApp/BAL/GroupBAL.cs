@@ -7,6 +7,8 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
     public class GroupBAL
     {
         internal const string Select = "SELECT g.* FROM GroupInfo g ";
+        // The GIDs of the groups that the user of its "?" belongs to.
+        internal const string UserGroupIds = "(SELECT GID FROM UserGroup WHERE UserID = ?)";
 
         // The groups that the user created.
         public List<GroupObject> GetAllRecordsBal(string uname)
@@ -64,12 +66,12 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public List<GroupObject> GetSubGroupBAL(int? id, int userId)
         {
-            return Db.Query<GroupObject>(GroupBAL.Select + "WHERE ParentGID = ? AND ParentGID IN (SELECT GID FROM UserGroup WHERE UserID = ?) ORDER BY GID", id, userId);
+            return Db.Query<GroupObject>(GroupBAL.Select + "WHERE ParentGID = ? AND ParentGID IN " + GroupBAL.UserGroupIds + " ORDER BY GID", id, userId);
         }
 
         public List<UserObjects> GetSubGroupUserBAL(int? id, int userId)
         {
-            return Db.Query<UserObjects>("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? AND g.GID IN (SELECT GID FROM UserGroup WHERE UserID = ?) ORDER BY u.UserID", id, userId);
+            return Db.Query<UserObjects>("SELECT u.UserID, UName FROM Users u JOIN UserGroup g ON g.UserID = u.UserID WHERE g.GID = ? AND g.GID IN " + GroupBAL.UserGroupIds + " ORDER BY u.UserID", id, userId);
         }
     }
 }

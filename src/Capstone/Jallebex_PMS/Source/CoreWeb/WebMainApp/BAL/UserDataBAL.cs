@@ -19,7 +19,7 @@ namespace EVROTRA.JALLEBEX.PMS.BAL
 
         public UserObjects GetUserObjectBal(int? id, int userId)
         {
-            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UserID = ? AND UserID IN (SELECT UserID FROM UserGroup WHERE GID IN (SELECT GID FROM UserGroup WHERE UserID = ?))", id, userId).FirstOrDefault();
+            return Db.Query<UserObjects>("SELECT UserID, UName FROM Users WHERE UserID = ? AND UserID IN (SELECT UserID FROM UserGroup WHERE GID IN " + GroupBAL.UserGroupIds + ")", id, userId).FirstOrDefault();
         }
     }
 
